@@ -23,9 +23,7 @@ namespace XBMCLauncher {
 		static bool BringProcessToForeground() {
 			//May be more than one process, find the one that's not responding.  If it's us, it won't have finished starting up yet..
 			var clients = Process.GetProcessesByName("XBMC");
-			// Only acts when two or more XBMC processes exist; with one or none it returns false,
-			// so Main goes on to launch a new copy.
-			if(clients.Length > 1) {
+			if(clients.Length > 0) {
 				foreach(var p in clients)
 				{
 					if(!p.Responding) 

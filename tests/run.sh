@@ -24,6 +24,7 @@ check() {
 
 check "key, two-line args file" 'xbmc x; key $PWD/x; printf "a -b\nc\n" >XBMCLaunchArgs.txt' "@/x/XBMC.exe started with: a -b" started
 check "no key, no XBMC" '' ''
+check "XBMC running" 'xbmc x; key $PWD/x; (x/XBMC.exe >/dev/null &); sleep 0.2' $'ShowWindow(0, 3)\nSetForegroundWindow(0)'
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
