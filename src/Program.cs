@@ -51,21 +51,17 @@ namespace XBMCLauncher {
 			var reg = Registry.CurrentUser.OpenSubKey(@"Software\XBMC");
 			if(reg != null) {
 				regPath = reg.GetValue("") as string;
-				// When the key exists, the default install folders below are never tried, even if
-				// this launch fails.
 				if(LaunchXbmcProcess(regPath + @"\XBMC.exe"))
 					return;
 			}
-			else {
-				//Default launch location
-				string xbmcPath = @"C:\Program Files\XBMC\XBMC.exe";
-				// Tried only after the 64-bit folder has no XBMC.exe.
-				string xbmcPathx86 = @"C:\Program Files (x86)\XBMC\XBMC.exe";
-				
-				if(LaunchXbmcProcess(xbmcPath))
-					return;
-				LaunchXbmcProcess(xbmcPathx86);
-			}	
+			//Default launch location
+			string xbmcPath = @"C:\Program Files\XBMC\XBMC.exe";
+			// Tried only after the 64-bit folder has no XBMC.exe.
+			string xbmcPathx86 = @"C:\Program Files (x86)\XBMC\XBMC.exe";
+			
+			if(LaunchXbmcProcess(xbmcPath))
+				return;
+			LaunchXbmcProcess(xbmcPathx86);
 		}
 		
 		static bool LaunchXbmcProcess(string path) {
