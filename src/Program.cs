@@ -24,6 +24,7 @@ namespace XBMCLauncher {
 			//May be more than one process, find the one that's not responding.  If it's us, it won't have finished starting up yet..
 			var clients = Process.GetProcessesByName("XBMC");
 			if(clients.Length > 0) {
+				var process = clients[0];
 				foreach(var p in clients)
 				{
 					if(!p.Responding) 
@@ -33,9 +34,9 @@ namespace XBMCLauncher {
 						}
 						catch {} //It may have ended whehn we checked if it responded
 					}
-					
+					else
+						process = p;
 				}
-				var process = clients[0];
 				var handle = process.MainWindowHandle; 
 	 			//Make sure it's not in system tray
 				ShowWindow(handle, SW_SHOWMAXIMIZED); //Set it to maximized
