@@ -52,6 +52,7 @@ namespace XBMCLauncher {
 			var reg = Registry.CurrentUser.OpenSubKey(@"Software\XBMC");
 			if(reg != null) {
 				regPath = reg.GetValue("") as string;
+				reg.Close();
 				if(LaunchXbmcProcess(regPath + @"\XBMC.exe"))
 					return;
 			}
